@@ -1,0 +1,118 @@
+using UnityEngine;
+
+public class Enemy2_beh : MonoBehaviour {
+    private int maxDamage = 1;
+	private int currentDamage;
+
+	public static float enemySpeed = 10;
+	public virtual void  ChangeSpeed ( float inSpeed  )  {
+		enemySpeed = inSpeed;
+	}
+	
+	private GameObject playerReference;
+	private Vector3 movementVector; 
+
+	public virtual void  Awake ()  {
+		playerReference = GameObject.Find ("Player");
+	}
+	
+	public virtual void  Update ()  {
+		if (GameObject.Find("Player") != null) {
+			UpdateMovement();
+		}
+	}
+	
+	// Enemy collision detection
+	public virtual void OnTriggerEnter (Collider collision)  {
+		switch (collision.gameObject.name){
+			case "Wall":WallCollide();
+				break;
+			
+			case "Lazer(Clone)":
+				if (currentDamage == maxDamage) {
+					Destroy(this.gameObject);
+					Lazer_beh.score += 5;
+				} else {
+					currentDamage += 1;
+				}
+				break;
+			
+			default:
+				break;
+			}
+	}
+	
+	// Collision behaviour with walls (wrap objects to sides opposite)
+	public virtual void  WallCollide ()  {
+		var Velocity = rigidbody.position;
+		if (Velocity.x >= 19) {
+			transform.position = new Vector3(-19, 0, Velocity.z);}
+		else if (Velocity.x <= -19) {
+			transform.position = new Vector3(19, 0, Velocity.z);}
+		else if (Velocity.z >= 19) {
+			transform.position = new Vector3(Velocity.x, 0, -19);}
+		else if (Velocity.z <= -19) {
+			transform.position = new Vector3(Velocity.x, 0, 19);}
+	}
+	
+	// This controls the enemies movement - avoids the player while the player is near the centre, otherwise chases it
+	public virtual void  UpdateMovement ()  {
+		float pposx = playerReference.transform.position.x; //declare/calculate difference between player and enemy pos
+		float pposy = playerReference.transform.position.z;
+		
+		float eposx = transform.position.x;
+		float eposy = transform.position.z;
+		
+		Vector3 travelDistance;
+		travelDistance = new Vector3(0, 0, 0);
+		
+		float tboundary = 19;
+		Vector3 avoidanceVector = new Vector3(0,0,0);
+		float xdistance;
+		float zdistance;
+		
+		float xchange = 0;
+		float zchange = 0;
+		
+		Vector3 currentMove = enemySpeed * movementVector;
+		
+		if(pposx < 7 && pposx > -7 && pposy < 7 && pposy > -7){
+			
+			if (pposx < eposx)
+		 		xdistance = eposx - pposx;
+		 	else
+				xdistance = pposx - eposx;
+		 
+		 	if (xdistance<=tboundary)
+ 				xchange = -1;
+ 				else if (xdistance>=tboundary)
+ 				xchange = 1;
+		 
+		 	if (pposy < eposy)
+		 		zdistance = eposy - pposy;
+		 	else
+		 		zdistance = pposy - eposy;
+		 		
+	 		if (zdistance<=tboundary)
+	 				zchange = -1;
+ 				else if (zdistance>=tboundary)
+ 				zchange = 1;
+			
+			movementVector = (playerReference.transform.position - transform.position);
+			movementVector.Normalize();
+
+			currentMove.x = currentMove.x * xchange;
+			currentMove.y = 0;
+			currentMove.z = currentMove.z * zchange;
+			rigidbody.velocity = rigidbody.velocity + .03f * (currentMove - rigidbody.velocity);
+		}
+		else
+		{
+		movementVector = (playerReference.transform.position - transform.position);
+		movementVector.Normalize(); // One line script that functions as a floating joystick (moves toward player from enemy position)
+		rigidbody.velocity = rigidbody.velocity + .03f * (movementVector * enemySpeed - rigidbody.velocity);
+		}
+		
+	}
+	
+}

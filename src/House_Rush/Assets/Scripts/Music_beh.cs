@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Music_beh : MonoBehaviour {
+	
+	public AudioClip SoundClip;
+	private AudioSource SoundSource;
+	
+	// Script for playing looped background music
+	public virtual void  Awake ()  {
+		DontDestroyOnLoad(this.gameObject);
+		
+		SoundSource = (AudioSource)this.gameObject.AddComponent(typeof(AudioSource));
+		SoundSource.playOnAwake = true;
+		SoundSource.loop = true;
+		}
+		
+	public virtual void  Start ()  {
+		SoundSource.clip = SoundClip;
+		SoundSource.Play(); 
+	}
+}

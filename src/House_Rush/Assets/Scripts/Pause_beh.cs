@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class Pause_beh : MonoBehaviour {
+	
+	private bool  paused ;
+	
+	// Toggle pause with predefined escape (in unity settings), makes everything inactive (pauses time), if escape hit again all resumes.
+	public virtual void  Update ()  {
+		if (Input.GetButtonUp("Escape"))
+			if (!paused)
+				{
+					Time.timeScale = 0;
+					paused = true;
+				}
+			else
+				{
+					Time.timeScale = 1;
+					paused = false;
+				}
+	}
+	
+	// Normal GUI with 3 buttons, mostly self-explanatory.
+	public virtual void  OnGUI ()  {
+		if (paused) {
+			GUI.backgroundColor = Color.white;
+			GUI.contentColor = Color.white;
+			GUI.Box (new Rect ((float)375, (float)200, (float)(Screen.width / 2), (float)(Screen.height / 2)), "Paused");
+		}
+		if (paused && GUI.Button(new Rect(Screen.width/2 - 50, Screen.height/2 - 110, 110, 30), "Main Menu")) {
+			Application.LoadLevel(0);
+		}
+		if (paused && GUI.Button(new Rect(Screen.width/2 - 50, Screen.height/2 - 80, 110, 30), "Restart")) {
+			Application.LoadLevel(1);
+			Player_beh.lives = 5;
+			Lazer_beh.score = 0;
+			Time.timeScale = 1;
+		}
+		if (paused && GUI.Button(new Rect(Screen.width/2 - 50, Screen.height/2 - 50, 110, 30), "Quit"))
+		{
+			Time.timeScale = 1;
+			Application.Quit();
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityScript.Lang;
+[System.Serializable]
+public class TimeLimitPowerUp_beh : MonoBehaviour
+{
+	public virtual void Awake()
+	{
+		StartCoroutine(TimeLimit());
+	}
+
+	public virtual IEnumerator TimeLimit()
+	{
+		yield return new WaitForSeconds(7);
+		Destroy(gameObject);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
