@@ -160,8 +160,10 @@ namespace UnityEngine
 			touching = overlapping;
 			foreach ((Collider a, Collider b) in entered)
 			{
-				Behaviours(new[] { a.gameObject }).ToList().ForEach(m => m.Send("OnTriggerEnter", b));
-				Behaviours(new[] { b.gameObject }).ToList().ForEach(m => m.Send("OnTriggerEnter", a));
+				foreach (MonoBehaviour m in Behaviours(new[] { a.gameObject }))
+					m.Send("OnTriggerEnter", b);
+				foreach (MonoBehaviour m in Behaviours(new[] { b.gameObject }))
+					m.Send("OnTriggerEnter", a);
 			}
 		}
 
