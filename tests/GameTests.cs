@@ -362,7 +362,8 @@ public class GameTests
 	public void MusicSurvivesTheSceneLoadAndPlaysLooped()
 	{
 		Load(0);
-		GameObject music = Engine.objects.FindLast(g => g.name == "Music");
+		Engine.Frame();
+		GameObject music = Named("Music").Single();
 		Engine.Click("PLAY GAME!");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Contains(music, Engine.objects);
@@ -370,5 +371,9 @@ public class GameTests
 		Assert.True(source.isPlaying);
 		Assert.True(source.loop);
 		Assert.Equal("Music", source.clip.name);
+		Application.LoadLevel(0);
+		Engine.Frame();
+		Engine.Frame();
+		Assert.Equal(new[] { music }, Named("Music"));
 	}
 }
