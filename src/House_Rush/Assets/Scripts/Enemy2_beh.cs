@@ -44,24 +44,24 @@ public class Enemy2_beh : MonoBehaviour {
 	
 	// Collision behaviour with walls (wrap objects to sides opposite)
 	public virtual void  WallCollide ()  {
-		var Velocity = rigidbody.position;
-		if (Velocity.x >= 19) {
-			transform.position = new Vector3(-19, 0, Velocity.z);}
-		else if (Velocity.x <= -19) {
-			transform.position = new Vector3(19, 0, Velocity.z);}
-		else if (Velocity.z >= 19) {
-			transform.position = new Vector3(Velocity.x, 0, -19);}
-		else if (Velocity.z <= -19) {
-			transform.position = new Vector3(Velocity.x, 0, 19);}
+		var pos = rigidbody.position;
+		if (pos.x >= 19) {
+			transform.position = new Vector3(-19, 0, pos.z);}
+		else if (pos.x <= -19) {
+			transform.position = new Vector3(19, 0, pos.z);}
+		else if (pos.z >= 19) {
+			transform.position = new Vector3(pos.x, 0, -19);}
+		else if (pos.z <= -19) {
+			transform.position = new Vector3(pos.x, 0, 19);}
 	}
 	
 	// This controls the enemies movement - avoids the player while the player is near the centre, otherwise chases it
 	public virtual void  UpdateMovement ()  {
 		float pposx = playerReference.transform.position.x; //declare/calculate difference between player and enemy pos
-		float pposy = playerReference.transform.position.z;
+		float pposz = playerReference.transform.position.z;
 		
 		float eposx = transform.position.x;
-		float eposy = transform.position.z;
+		float eposz = transform.position.z;
 		
 		Vector3 travelDistance;
 		travelDistance = new Vector3(0, 0, 0);
@@ -76,7 +76,7 @@ public class Enemy2_beh : MonoBehaviour {
 		
 		Vector3 currentMove = enemySpeed * movementVector;
 		
-		if(pposx < 7 && pposx > -7 && pposy < 7 && pposy > -7){
+		if(pposx < 7 && pposx > -7 && pposz < 7 && pposz > -7){
 			
 			if (pposx < eposx)
 		 		xdistance = eposx - pposx;
@@ -88,10 +88,10 @@ public class Enemy2_beh : MonoBehaviour {
  				else if (xdistance>=tboundary)
  				xchange = 1;
 		 
-		 	if (pposy < eposy)
-		 		zdistance = eposy - pposy;
+		 	if (pposz < eposz)
+		 		zdistance = eposz - pposz;
 		 	else
-		 		zdistance = pposy - eposy;
+		 		zdistance = pposz - eposz;
 		 		
 	 		if (zdistance<=tboundary)
 	 				zchange = -1;
