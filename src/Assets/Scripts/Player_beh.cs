@@ -73,7 +73,7 @@ public class Player_beh : MonoBehaviour
 			Vector3 dir = mouse - this.transform.position;
 			dir.Normalize();
 			bullet.rigidbody.velocity = dir * bulletSpeed;
-			float angle = default(float);
+			float angle = 0;
 			if (dir.z < 0)
 				angle = Vector3.Angle(dir, new Vector3(1, 0, 0));
 			else if (dir.z > 0)

@@ -24,7 +24,7 @@ public class Pause_beh : MonoBehaviour {
 		if (paused) {
 			GUI.backgroundColor = Color.white;
 			GUI.contentColor = Color.white;
-			GUI.Box (new Rect ((float)375, (float)200, (float)(Screen.width / 2), (float)(Screen.height / 2)), "Paused");
+			GUI.Box (new Rect (375, 200, Screen.width / 2, Screen.height / 2), "Paused");
 		}
 		if (paused && GUI.Button(new Rect(Screen.width/2 - 50, Screen.height/2 - 110, 110, 30), "Main Menu")) {
 			Application.LoadLevel(0);
