@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnityScript.Lang;
 [System.Serializable]
 public class PowerUp_beh : MonoBehaviour
 {
@@ -14,7 +13,7 @@ public class PowerUp_beh : MonoBehaviour
 	public virtual void Awake()
 	{
 		StartCoroutine(SpawnPower());
-		puList = ((GameObject[])(new Array(new object[] { spawnPU1, spawnPU2, spawnPU3, spawnPU4 }).ToBuiltin(typeof(GameObject))));
+		puList = new GameObject[] { spawnPU1, spawnPU2, spawnPU3, spawnPU4 };
 	}
 
 	public virtual IEnumerator SpawnPower()
