@@ -57,11 +57,7 @@ public class Enemy3_beh : MonoBehaviour {
 		float eposx = transform.position.x;
 		float eposz = transform.position.z;
 		
-		Vector3 travelDistance;
-		travelDistance = new Vector3(0, 0, 0);
-		
 		float tboundary = 19;
-		Vector3 avoidanceVector = new Vector3(0,0,0);
 		float xdistance;
 		float zdistance;
 		
